@@ -32,7 +32,7 @@ namespace YoutubeProject
         private bool needClose = false;
 
         RegistryTools regTools = new RegistryTools();
-        private Wpf.TaskbarNotification.TaskbarIcon tb;
+        private H.NotifyIcon.TaskbarIcon tb;
 
         private string language = "english";
         private bool readClipboard = true;
@@ -41,7 +41,8 @@ namespace YoutubeProject
         {
             InitializeComponent();
 
-            tb = (Wpf.TaskbarNotification.TaskbarIcon)FindResource("MyNotifyIcon");
+            tb = (H.NotifyIcon.TaskbarIcon)FindResource("MyNotifyIcon");
+            tb.ForceCreate(false);
             listViewDownloads.ItemsSource = items;
 
             string path = System.IO.Path.GetDirectoryName(System.Windows.Application.ResourceAssembly.Location) + "\\";
@@ -675,7 +676,7 @@ namespace YoutubeProject
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplorer", "http://www.youtube.com/user/ExampleVendor"));
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplore", "http://www.youtube.com/user/ExampleVendor"));
             }
         }
 
@@ -687,7 +688,7 @@ namespace YoutubeProject
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplorer", "https://plus.google.com/000000000000000000000"));
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplore", "https://plus.google.com/000000000000000000000"));
             }
         }
 
@@ -699,7 +700,7 @@ namespace YoutubeProject
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplorer", "https://twitter.com/ExampleVendor"));
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplore", "https://twitter.com/ExampleVendor"));
             }
         }
 
@@ -711,7 +712,7 @@ namespace YoutubeProject
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplorer", "http://www.facebook.com/pages/ExampleVendor/000000000000000"));
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("iexplore", "http://www.facebook.com/pages/ExampleVendor/000000000000000"));
             }
         }
 

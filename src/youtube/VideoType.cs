@@ -1,0 +1,9 @@
+namespace YoutubeProject.youtube
+{
+    public enum VideoType
+    {
+        Mp4,
+        WebM,
+        Unknown
+    }
+}
