@@ -12,7 +12,6 @@ namespace YoutubeProject
         public YoutubeItem(string name, string downloadUrl, string progress, MyWebClient client, string basicURL, string extension)
         {
             Name = name;
-            DownloadUrl = downloadUrl;
             this.progress = progress;
             Client = client;
             BasicURL = basicURL;
@@ -22,8 +21,6 @@ namespace YoutubeProject
         public event PropertyChangedEventHandler PropertyChanged;
 
         public string Name { get; private set; }
-
-        public string DownloadUrl { get; private set; }
 
         /// <summary>
         /// The text of the Progress column. Setting it tells the bound list to show it.
