@@ -183,10 +183,13 @@ namespace YoutubeProject
                     }
                 case WM_CHANGECBCHAIN:
                     {
-                        // A viewer left the chain. lParam is the window that follows it, stored
-                        // here as the next window to forward to.
-                        viewerHandle = lParam;
-                        if (viewerHandle != IntPtr.Zero)
+                        // A viewer left the chain: wParam is the window leaving, lParam the one after it.
+                        // If it is our next window, lParam becomes the next; otherwise pass the message on.
+                        if (wParam == viewerHandle)
+                        {
+                            viewerHandle = lParam;
+                        }
+                        else if (viewerHandle != IntPtr.Zero)
                         {
                             SendMessage(viewerHandle, msg, wParam, lParam);
                         }
