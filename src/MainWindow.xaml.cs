@@ -405,6 +405,7 @@ namespace YoutubeProject
                         if (download)
                         {
                             MyWebClient client = new MyWebClient(url);
+                            string folder = saveTo;
 
                             YoutubeItem item = new YoutubeItem(video.Title, video.DownloadUrl, "Preparing", client, url, video.VideoExtension);
 
@@ -413,13 +414,18 @@ namespace YoutubeProject
                                 // The row is found by the URL the client was created with. This
                                 // works only while no two rows share a URL.
                                 YoutubeItem removeItem = items.First(info => info.BasicURL == (s1 as MyWebClient).basicURL);
-                                // saveTo is read when the download ends, so it must still name the
-                                // folder the file was started in.
-                                if (e.Cancelled)
-                                    System.IO.File.Delete(saveTo + removeItem.Name + removeItem.Extension);
+                                // folder is the save folder when the download started, so a later
+                                // change in the settings doesn't move the partial file's path.
+                                // A failed download is deleted like a cancelled one, and reported.
+                                if (e.Cancelled || e.Error != null)
+                                {
+                                    System.IO.File.Delete(folder + removeItem.Name + removeItem.Extension);
+                                    if (!e.Cancelled)
+                                        MessageBox.Show("Download failed: " + e.Error.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                                }
                                 else
                                 {
-                                    PopUpWindowNotification p1 = new PopUpWindowNotification(video.Title, saveTo);
+                                    PopUpWindowNotification p1 = new PopUpWindowNotification(video.Title, folder);
                                     // The balloon stays for 10000 ms, that is 10 seconds.
                                     tb.ShowCustomBalloon(p1, PopupAnimation.Slide, 10000);
                                 }
@@ -446,7 +452,7 @@ namespace YoutubeProject
                             items.Add(item);
 
                             //mp4 parameter
-                            client.DownloadFileAsync(new Uri(video.DownloadUrl), saveTo + video.Title + video.VideoExtension);
+                            client.DownloadFileAsync(new Uri(video.DownloadUrl), folder + video.Title + video.VideoExtension);
                         }
                     }));
                 };
@@ -455,6 +461,8 @@ namespace YoutubeProject
                         this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
                             {
                                 Splasher.CloseSplash();
+                                if (o.Error != null)
+                                    MessageBox.Show("The video can't be downloaded!", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                             }));
 
                     };
@@ -546,7 +554,7 @@ namespace YoutubeProject
             try
             {
                 // Files that XmlDocument.Load rejects are read again as ISO-8859-1 text. If both
-                // reads fail, the document stays empty.
+                // reads fail, an error is shown and the texts are left as they are.
                 doc.Load(regTools.GetMyAppData() + "lang\\" + language + ".xml");
             }
             catch (Exception e)
@@ -554,12 +562,13 @@ namespace YoutubeProject
                 try
                 {
                     var enc = System.Text.Encoding.GetEncoding("iso-8859-1");
-                    string lineread = new System.IO.StreamReader(regTools.GetMyAppData() + "lang/" + language + ".xml", enc).ReadToEnd();
+                    string lineread = System.IO.File.ReadAllText(regTools.GetMyAppData() + "lang/" + language + ".xml", enc);
                     doc.LoadXml(lineread);
                 }
                 catch (Exception e2)
                 {
-
+                    MessageBox.Show("Language file can't be loaded!", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
             }
 
