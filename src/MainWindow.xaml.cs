@@ -438,13 +438,13 @@ namespace YoutubeProject
 
                             client.DownloadProgressChanged += (s1, e) =>
                             {
-                                double x = double.Parse(e.BytesReceived.ToString());
-                                double y = double.Parse(e.TotalBytesToReceive.ToString());
+                                double received = e.BytesReceived;
+                                double total = e.TotalBytesToReceive;
                                 // For example, 5242880 of 20971520 bytes gives 25. Truncation
                                 // shows 99.9 as "99%", so "100%" appears only once every byte has
                                 // arrived.
-                                double z = (x / y) * 100;
-                                item.Progress = Math.Truncate(z).ToString() + "%";
+                                double percent = (received / total) * 100;
+                                item.Progress = Math.Truncate(percent).ToString() + "%";
                             };
 
                             // The row is added before the download starts, so the completion
